@@ -1,0 +1,4 @@
+public enum ChessType
+{
+    Bishop,King,Knight,Pawn,Queen,Rook
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Map
+{
+    public class Tile : MonoBehaviour
+    {
+        public Vector2Int coordination;
+        public Piece currentPiece;
+
+    }
+}

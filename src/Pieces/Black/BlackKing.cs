@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Pieces.Black
+{
+    public class BlackKing : BlackPiece
+    {
+
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Pieces.Black
+{
+    public class BlackKnight : BlackPiece
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Pieces.Black
+{
+    public class BlackRook : BlackPiece
+    {
+
+    }
+}
