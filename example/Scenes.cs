@@ -144,11 +144,11 @@ namespace Example
             // The white piece prefabs: child 1 holds the range markers, the Eff_* children the highlights
             Dictionary<string, WhitePiece> whites = new Dictionary<string, WhitePiece>
             {
-                ["Pawn"] = White<WhitePawn>("Pawn", "Pawn", 10, 3, 1f, 0, 3, new[] { new[] { 1, -1 }, new[] { 1, 0 }, new[] { 1, 1 } }),
-                ["Knight"] = White<WhiteKnight>("Knight", "Knight", 15, 4, 1.2f, 1, 5, Knight(false), Knight(true)),
-                ["Bishop"] = White<WhiteBishop>("Bishop", "Bishop", 15, 4, 1.2f, 1, 5, Lines(1, 2, false, true), Lines(3, 3, false, true)),
+                ["Pawn"] = White<WhitePawn>("Pawn", "Pawn", 30, 3, 1f, 1, 3, new[] { new[] { 1, -1 }, new[] { 1, 0 }, new[] { 1, 1 } }),
+                ["Knight"] = White<WhiteKnight>("Knight", "Knight", 20, 4, 1.2f, 2, 5, Knight(false), Knight(true)),
+                ["Bishop"] = White<WhiteBishop>("Bishop", "Bishop", 20, 4, 1.2f, 2, 5, Lines(1, 2, false, true), Lines(3, 3, false, true)),
                 ["Rook"] = White<WhiteRook>("Rook", "Rock", 25, 5, 1.5f, 2, 6, Lines(1, 3, true, false), Lines(4, 5, true, false)),
-                ["Queen"] = White<WhiteQueen>("Queen", "Queen", 30, 6, 1f, 2, 8, Lines(1, 1, true, true).Concat(Lines(2, 2, true, false)), Lines(2, 2, false, true).Concat(Lines(3, 3, true, false))),
+                ["Queen"] = White<WhiteQueen>("Queen", "Queen", 40, 6, 1f, 2, 8, Lines(1, 1, true, true).Concat(Lines(2, 2, true, false)), Lines(2, 2, false, true).Concat(Lines(3, 3, true, false))),
                 ["King"] = White<WhiteKing>("King", "King", 50, 5, 1f, 3, 10, Lines(1, 1, true, true)),
             };
             foreach (WhitePiece white in whites.Values)
@@ -173,7 +173,7 @@ namespace Example
                 new[] { "Pawn 8 3", "Pawn 8 4", "Pawn 8 5" },
                 new[] { "Knight 8 3", "Pawn 8 4", "Pawn 8 5" },
                 new[] { "Bishop 8 3", "Rook 8 4", "Pawn 7 5", "Pawn 7 6" },
-                new[] { "Rook 8 3", "Queen 8 4", "Pawn 7 4", "Pawn 7 5" },
+                new[] { "Rook 8 3", "Queen 8 6", "Pawn 7 4", "Pawn 7 5" },
                 new[] { "Queen 8 3", "King 8 4", "Pawn 7 4", "Pawn 7 5", "Pawn 7 6" },
             };
             Transform wavesRoot = Make("Waves").transform;

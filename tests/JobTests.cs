@@ -24,5 +24,18 @@ namespace Tests
             game.Do("wait 0.2");
             Assert.Contains("Canvas/Dialogue/Line1(Clone) \"Black King", game.Do("show"));
         }
+
+        [Fact]
+        public void SixWavesBeatenShowTheWinScreenAndAWinWithNoLossIsFlawless()
+        {
+            Game game = Play.ToPrepare();
+            for (int wave = 0; wave < 6; wave++)
+            {
+                Play.Run(game, "click Canvas/HUD/NextWave", "wait 25");
+            }
+            Assert.NotNull(Game.Find("Win(Clone)/Menu"));
+            Assert.Equal(6, GameManager.Instance.whitesInGame.Count);
+            Assert.Contains(8, AchievementManager.Instance.achievementList);
+        }
     }
 }

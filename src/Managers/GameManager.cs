@@ -121,6 +121,7 @@ namespace Managers
             if (enemyClear && !kingIsDead) {
                 timeUI.SetActive(true);
                 isPreparePhase = true;
+                timer -= Time.deltaTime;
                 return;
             } else {
                 timeUI.SetActive(false);
@@ -366,6 +367,7 @@ namespace Managers
             GameObject winUi = Instantiate(winUI);
             winUi.SetActive(true);
             DisableAllPieces();
+            if (AchievementManager.Instance != null) { AchievementManager.Instance.OnVictory(); }
         }
         public void RemoveBlackPiece(BlackPiece pieceToRemove)
         {
@@ -474,7 +476,7 @@ namespace Managers
                 {
                     knightUI.SetActive(true);
                     currentSelectedWhitePiece.transform.Find("Eff_Knight_AtkRange_1").gameObject.SetActive(true);
-                    if (currentSelectedWhitePiece.isUpgraded[1] == true)
+                    if (currentSelectedWhitePiece.isUpgraded[0] == true)
                     {
                         currentSelectedWhitePiece.transform.Find("Eff_Knight_AtkRange_1/SkillRange").gameObject.SetActive(true);
                     }
@@ -496,7 +498,7 @@ namespace Managers
                 {
                     queenUI.SetActive(true);
                     currentSelectedWhitePiece.transform.Find("Eff_Queen_AtkRange_1").gameObject.SetActive(true);
-                    if (currentSelectedWhitePiece.isUpgraded[1] == true)
+                    if (currentSelectedWhitePiece.isUpgraded[0] == true)
                     {
                         currentSelectedWhitePiece.transform.Find("Eff_Queen_AtkRange_1/SkillRange").gameObject.SetActive(true);
                     }
@@ -568,6 +570,7 @@ namespace Managers
         {
             if(currentSelectedWhitePiece != null)
             {
+                CancelInvoke();
                 currentSelectedWhitePiece.GetComponentInParent<MeshRenderer>().material = defMaterial;
                 if (currentSelectedWhitePiece.name == "White_Pawn(Clone)") {
                     pawnUI.SetActive(false);

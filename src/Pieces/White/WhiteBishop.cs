@@ -86,14 +86,20 @@ namespace Pieces.White
         public override void UpGrade2()
         {
             base.UpGrade2();
-            attackDamage += 4;
+            if (isUpgraded[1])
+            {
+                attackDamage += 4;
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
-            attackCoolDown *= 0.75f;
-            OnMengma?.Invoke();
+            if (isUpgraded[2])
+            {
+                attackCoolDown *= 0.75f;
+                OnMengma?.Invoke();
+            }
         }
     }
 }

@@ -52,20 +52,29 @@ namespace Pieces.White
         public override void UpGrade1()
         {
             base.UpGrade1();
-            attackDamage += 9999;
-            attackCoolDown *= 2f;
+            if (isUpgraded[0])
+            {
+                attackDamage += 9999;
+                attackCoolDown *= 2f;
+            }
         }
 
         public override void UpGrade2()
         {
             base.UpGrade2();
-            currentHealth += 50;
+            if (isUpgraded[1])
+            {
+                currentHealth += 50;
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
-            defence += 5;
+            if (isUpgraded[2])
+            {
+                defence += 5;
+            }
         }
     }
 }

@@ -87,13 +87,19 @@ namespace Pieces.White
         public override void UpGrade2()
         {
             base.UpGrade2();
-            attackCoolDown *= 0.75f;
+            if (isUpgraded[1])
+            {
+                attackCoolDown *= 0.75f;
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
-            attackDamage += 4;
+            if (isUpgraded[2])
+            {
+                attackDamage += 4;
+            }
         }
     }
 }

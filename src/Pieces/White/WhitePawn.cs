@@ -53,13 +53,19 @@ namespace Pieces.White
         public override void UpGrade2()
         {
             base.UpGrade2();
-            attackDamage += 3;
+            if (isUpgraded[1])
+            {
+                attackDamage += 3;
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
-            attackCoolDown *= 0.75f;
+            if (isUpgraded[2])
+            {
+                attackCoolDown *= 0.75f;
+            }
         }
     }
 }

@@ -120,6 +120,7 @@ namespace Pieces.White
                 {
                     RangeParent.GetChild(i).gameObject.SetActive(true);
                 }
+                OnUpgrade();
             }
         }
 
@@ -127,14 +128,22 @@ namespace Pieces.White
         {
             base.UpGrade2();
 
-            attackDamage += 5;
+            if (isUpgraded[1])
+            {
+                attackDamage += 5;
+                OnUpgrade();
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
 
-            attackCoolDown *= 0.75f;
+            if (isUpgraded[2])
+            {
+                attackCoolDown *= 0.75f;
+                OnUpgrade();
+            }
         }
     }
 }

@@ -92,28 +92,31 @@ namespace Pieces.White
                 {
                     RangeParent.GetChild(i).gameObject.SetActive(true);
                 }
+                OnUpgrade();
             }
-
-            OnUpgrade();
         }
 
         public override void UpGrade2()
         {
             base.UpGrade2();
 
-            attackDamage += 4;
-
-            OnUpgrade();
-            On2Dimension();
+            if (isUpgraded[1])
+            {
+                attackDamage += 4;
+                OnUpgrade();
+                On2Dimension();
+            }
         }
 
         public override void UpGrade3()
         {
             base.UpGrade3();
 
-            attackCoolDown *= 0.75f;
-
-            OnUpgrade();
+            if (isUpgraded[2])
+            {
+                attackCoolDown *= 0.75f;
+                OnUpgrade();
+            }
         }
     }
 }
