@@ -78,7 +78,6 @@ namespace Example
             for (int i = 0; i < achievements.Length; i++)
             {
                 AchievementItem item = Make("Item" + i, achievementsPanel.content).AddComponent<AchievementItem>();
-                item.img_Achievement = item.gameObject.AddComponent<Image>();
                 item.mask = Label("Mask", item.transform, "???").gameObject;
                 item.achievementName = Label("Name", item.transform, achievements[i].Split(':')[0], false);
                 item.achieveDescription = Label("Description", item.transform, achievements[i].Split(": ")[1]);
