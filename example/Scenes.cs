@@ -148,7 +148,7 @@ namespace Example
                 ["Bishop"] = White<WhiteBishop>("Bishop", "Bishop", 20, 4, 1.2f, 2, 5, Lines(1, 2, false, true), Lines(3, 3, false, true)),
                 ["Rook"] = White<WhiteRook>("Rook", "Rock", 25, 5, 1.5f, 2, 6, Lines(1, 3, true, false), Lines(4, 5, true, false)),
                 ["Queen"] = White<WhiteQueen>("Queen", "Queen", 40, 6, 1f, 2, 8, Lines(1, 1, true, true).Concat(Lines(2, 2, true, false)), Lines(2, 2, false, true).Concat(Lines(3, 3, true, false))),
-                ["King"] = White<WhiteKing>("King", "King", 50, 5, 1f, 3, 10, Lines(1, 1, true, true)),
+                ["King"] = White<WhiteKing>("King", "King", 40, 5, 1f, 1, 10, Lines(1, 1, true, true)),
             };
             foreach (WhitePiece white in whites.Values)
             {

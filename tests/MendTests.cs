@@ -49,7 +49,7 @@ namespace Tests
             Play.Run(game, "tap 1 5", "click Canvas/KingUI/Upgrade1", "click Canvas/KingUI/Upgrade2", "click Canvas/KingUI/Upgrade3");
             WhiteKing king = Play.White<WhiteKing>();
             Assert.Equal(2, GameManager.Instance.currentMoney);
-            Assert.Equal((5, 1f, 50, 3), (king.attackDamage, king.attackCoolDown, king.currentHealth, king.defence));
+            Assert.Equal((5, 1f, 40, 1), (king.attackDamage, king.attackCoolDown, king.currentHealth, king.defence));
             Assert.Equal(new[] { false, false, false }, king.isUpgraded);
         }
 
