@@ -16,6 +16,7 @@ namespace Example
 
         public Game()
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Player.Reset();
             Player.AddScene(0, Scenes.BuildMenu);
             Player.AddScene(1, Scenes.BuildGame);

@@ -1,7 +1,6 @@
 // What `show` prints: the scene, screen and volumes; the board and its pieces; every UI element shown,
 // with its text or value; the sounds played since the last show.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 using Managers;
@@ -16,7 +15,6 @@ namespace Example
     {
         public static string Screen()
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             StringBuilder text = new StringBuilder();
             text.AppendLine("scene " + Player.scene + ", screen " + UnityEngine.Screen.width + " x " + UnityEngine.Screen.height
                 + (UnityEngine.Screen.fullScreen ? " full screen" : " windowed") + ", volume: music " + UISettingPanel.volumeMusic

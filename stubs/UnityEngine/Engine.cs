@@ -25,7 +25,7 @@ namespace UnityEngine
 
         private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static IEnumerable<GameObject> Active()
+        internal static List<GameObject> Active()
         {
             return objects.Where(o => o.InScene && o.activeInHierarchy).ToList();
         }
@@ -241,7 +241,7 @@ namespace UnityEngine
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            List<GameObject> active = Active().ToList();
+            List<GameObject> active = Active();
             List<MonoBehaviour> behaviours = active.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
