@@ -72,16 +72,16 @@ namespace UnityEngine
             }
         }
 
-        // The object and those of its children that are shown, parents first
-        internal static List<GameObject> ActiveTree(GameObject root)
+        // The object and its children (only those shown, if asked), parents first
+        internal static List<GameObject> Tree(GameObject root, bool shownOnly = true)
         {
             List<GameObject> tree = new List<GameObject> { root };
             for (int i = 0; i < root.transform.childCount; i++)
             {
                 GameObject child = root.transform.GetChild(i).gameObject;
-                if (child.activeSelf)
+                if (child.activeSelf || !shownOnly)
                 {
-                    tree.AddRange(ActiveTree(child));
+                    tree.AddRange(Tree(child, shownOnly));
                 }
             }
             return tree;
@@ -133,7 +133,7 @@ namespace UnityEngine
             }
             if (clone.InScene && clone.activeInHierarchy)
             {
-                Activate(ActiveTree(clone));
+                Activate(Tree(clone));
             }
             return clone;
         }
@@ -182,8 +182,8 @@ namespace UnityEngine
         // Destroy takes the object out of its parent at once
         internal static void Destroy(GameObject gameObject)
         {
-            List<GameObject> shown = gameObject.InScene && gameObject.activeInHierarchy ? ActiveTree(gameObject) : new List<GameObject>();
-            List<GameObject> tree = Tree(gameObject);
+            List<GameObject> shown = gameObject.InScene && gameObject.activeInHierarchy ? Tree(gameObject) : new List<GameObject>();
+            List<GameObject> tree = Tree(gameObject, false);
             gameObject.transform.SetParent(null);
             SendAll(shown, "OnDisable");
             foreach (GameObject destroyed in tree)
@@ -196,16 +196,6 @@ namespace UnityEngine
                 destroyed.components.ForEach(c => c.destroyed = true);
                 objects.Remove(destroyed);
             }
-        }
-
-        private static List<GameObject> Tree(GameObject root)
-        {
-            List<GameObject> tree = new List<GameObject> { root };
-            for (int i = 0; i < root.transform.childCount; i++)
-            {
-                tree.AddRange(Tree(root.transform.GetChild(i).gameObject));
-            }
-            return tree;
         }
 
         // Runs a coroutine to its next yield

@@ -107,7 +107,7 @@ namespace UnityEngine
                 return;
             }
             bool wasActive = activeInHierarchy;
-            List<GameObject> shown = wasActive ? Engine.ActiveTree(this) : null;
+            List<GameObject> shown = wasActive ? Engine.Tree(this) : null;
             activeSelf = value;
             if (!InScene || Engine.loading || wasActive == activeInHierarchy)
             {
@@ -115,7 +115,7 @@ namespace UnityEngine
             }
             if (value)
             {
-                Engine.Activate(Engine.ActiveTree(this));
+                Engine.Activate(Engine.Tree(this));
             }
             else
             {

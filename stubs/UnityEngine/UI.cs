@@ -36,6 +36,16 @@ namespace UnityEngine.Events
                 Engine.Run(() => call(arg));
             }
         }
+
+        // A control's value is set; its listeners hear of it only when it changes
+        internal void Change(ref T0 current, T0 value)
+        {
+            if (!EqualityComparer<T0>.Default.Equals(current, value))
+            {
+                current = value;
+                Invoke(value);
+            }
+        }
     }
 }
 
@@ -78,14 +88,7 @@ namespace UnityEngine.UI
         public int value
         {
             get => current;
-            set
-            {
-                if (current != value)
-                {
-                    current = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set => onValueChanged.Change(ref current, value);
         }
     }
 
@@ -97,14 +100,7 @@ namespace UnityEngine.UI
         public float value
         {
             get => current;
-            set
-            {
-                if (current != value)
-                {
-                    current = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set => onValueChanged.Change(ref current, value);
         }
     }
 }
