@@ -102,6 +102,7 @@ namespace UnityEngine
 
 namespace Unity.Mathematics
 {
+#pragma warning disable CS8981 // Unity's own lower-case name
     public struct quaternion
     {
         public static quaternion identity => new quaternion();
