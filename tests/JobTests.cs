@@ -142,7 +142,7 @@ namespace Tests
         [Fact]
         public void ClickingASquareMovesTheSelectedPieceForOneMovePoint()
         {
-            Game game = Play.Run(Play.ToPrepare(), "tap 2 4", "tap 3 4", "wait 0.5");
+            Play.Run(Play.ToPrepare(), "tap 2 4", "tap 3 4", "wait 0.5");
             WhitePawn pawn = Assert.IsType<WhitePawn>(GameManager.Instance.TileMap[new Vector2Int(3, 4)].currentPiece);
             Assert.Null(GameManager.Instance.TileMap[new Vector2Int(2, 4)].currentPiece);
             Assert.Equal(9, GameManager.Instance.moveCost);
@@ -214,7 +214,7 @@ namespace Tests
         [Fact]
         public void AchievementsAreWonFromTheGamesEvents()
         {
-            Game game = Play.Run(Play.ToPrepare(), "tap 1 1", "click Canvas/RookUI/Upgrade1", "tap 1 4", "click Canvas/QueenUI/Upgrade1",
+            Play.Run(Play.ToPrepare(), "tap 1 1", "click Canvas/RookUI/Upgrade1", "tap 1 4", "click Canvas/QueenUI/Upgrade1",
                 "click Canvas/HUD/BuyMovePoint", "click Canvas/HUD/BuyMovePoint", "click Canvas/HUD/NextWave", "wait 20");
             Assert.Equal(new[] { 0, 10, 5, 6, 1 }, AchievementManager.Instance.achievementList);
         }

@@ -56,7 +56,7 @@ namespace Tests
         [Fact]
         public void KnightWithUpgradeOneShowsItsSkillRange()
         {
-            Game game = Play.Run(Play.ToPrepare(), "drag Canvas/HUD/Deploy/Knight 2 2", "tap 2 2", "click Canvas/KnightUI/Upgrade1", "tap 2 2");
+            Play.Run(Play.ToPrepare(), "drag Canvas/HUD/Deploy/Knight 2 2", "tap 2 2", "click Canvas/KnightUI/Upgrade1", "tap 2 2");
             Assert.NotNull(Game.Find("Board/Tile_2_2/White_Knight(Clone)/Eff_Knight_AtkRange_1/SkillRange"));
         }
     }
