@@ -211,13 +211,19 @@ namespace UnityEngine
             }
         }
 
-        // The loaded scene is replaced; objects under DontDestroyOnLoad stay
-        internal static void Load(int index)
+        // Every root object goes, or all but those under DontDestroyOnLoad
+        internal static void DestroyRoots(bool kept)
         {
-            foreach (GameObject root in objects.Where(o => o.transform.parent == null && !o.keep).ToList())
+            foreach (GameObject root in objects.Where(o => o.transform.parent == null && (kept || !o.keep)).ToList())
             {
                 Destroy(root);
             }
+        }
+
+        // The loaded scene is replaced; objects under DontDestroyOnLoad stay
+        internal static void Load(int index)
+        {
+            DestroyRoots(false);
             int first = objects.Count;
             Player.scene = index;
             loading = true;
@@ -279,10 +285,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject root in Engine.objects.Where(o => o.transform.parent == null).ToList())
-            {
-                Engine.Destroy(root);
-            }
+            Engine.DestroyRoots(true);
             Engine.timed.Clear();
             Engine.scenes.Clear();
             Time.time = 0;
