@@ -35,6 +35,12 @@ namespace Example
             {
                 return Show.Screen();
             }
+            // A command short of its words, or a wait or tap whose numbers can't be read
+            bool numbers = words[0] != "wait" && words[0] != "tap" || words.Skip(1).All(word => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+            if (words.Length < (words[0] == "tap" ? 3 : 2) || !numbers)
+            {
+                return "can't read " + command + "\n";
+            }
             if (words[0] == "wait")
             {
                 for (float time = 0; time < Number(words[1]) - Frame / 2; time += Frame)

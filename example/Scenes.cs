@@ -342,7 +342,6 @@ namespace Example
         static void Black(string kind, int x, int y, Transform parent, Transform board, float moveInterval, Dictionary<string, GameObject> effects, Dictionary<string, AudioClip> clips)
         {
             GameObject gameObject = Make("Black_" + kind, parent);
-            gameObject.transform.position = Square(x, y, 0.5f);
             BlackPiece piece = blacks[kind](gameObject);
             int level = blacks.Keys.ToList().IndexOf(kind);
             Stats(piece, 8 + 4 * level, 3 + level / 2, 1.5f, level / 2);
@@ -359,6 +358,8 @@ namespace Example
             }
             piece.effectPoint = Make("EffectPoint", gameObject.transform).transform;
             Effects(piece, effects, clips);
+            // Placed once its children are made, so that they move with it
+            gameObject.transform.position = Square(x, y, 0.5f);
         }
 
         static void Stats(Piece piece, int health, int attack, float coolDown, int defence)

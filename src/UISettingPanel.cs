@@ -57,7 +57,10 @@ public class UISettingPanel : Tools.Singleton<UISettingPanel>
         AudioSource[] audioSources = FindObjectsOfType<AudioSource>();    //取得背景音乐
         foreach (AudioSource _as in audioSources)
         {
-            _as.volume = volumeMusic;
+            if (_as.GetComponent<Managers.AudioManager>() == null)    //音效源除外
+            {
+                _as.volume = volumeMusic;
+            }
         }
         volumeMusicSlider.value = volumeMusic;
     }
@@ -65,7 +68,10 @@ public class UISettingPanel : Tools.Singleton<UISettingPanel>
         AudioSource[] audioSources = FindObjectsOfType<AudioSource>();
         foreach (AudioSource _as in audioSources)
         {
-            _as.volume = volumeFx;
+            if (_as.GetComponent<Managers.AudioManager>() != null)    //只取音效源
+            {
+                _as.volume = volumeFx;
+            }
         }
         volumeFxSlider.value = volumeFx;
     }

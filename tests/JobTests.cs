@@ -23,6 +23,7 @@ namespace Tests
             Assert.Null(Game.Find("Canvas/Dialogue/Line1(Clone)"));
             game.Do("wait 0.2");
             Assert.Contains("Canvas/Dialogue/Line1(Clone) \"Black King", game.Do("show"));
+            Assert.All(new[] { "jump", "wait", "tap 2", "wait soon" }, command => Assert.Equal("can't read " + command + "\n", game.Do(command)));
         }
 
         [Fact]
@@ -64,7 +65,7 @@ namespace Tests
             game.Do("slide Canvas/Settings/Music 0.4");
             Assert.Equal((0.4f, 0.4f), (UISettingPanel.volumeMusic, music.volume));
             game.Do("slide Canvas/Settings/Effects 0.7");
-            Assert.Equal((0.7f, 0.7f), (UISettingPanel.volumeFx, music.volume));
+            Assert.Equal((0.7f, 0.4f), (UISettingPanel.volumeFx, music.volume));
         }
 
         [Fact]
@@ -171,6 +172,18 @@ namespace Tests
         }
 
         [Fact]
+        public void UpgradesGoThroughWithNoAchievementManager()
+        {
+            // The game scene played on its own, as from the editor
+            Game game = new Game();
+            Object.Destroy(AchievementManager.Instance.gameObject);
+            Play.Run(Play.ToPrepare(game), "tap 1 1", "click Canvas/RookUI/Upgrade2");
+            Assert.Equal("Canvas/RookUI/Upgrade2 can't be clicked\n", game.Do("click Canvas/RookUI/Upgrade2"));
+            Play.Run(game, "tap 1 4", "click Canvas/QueenUI/Upgrade1");
+            Assert.Equal("Canvas/QueenUI/Upgrade1 can't be clicked\n", game.Do("click Canvas/QueenUI/Upgrade1"));
+        }
+
+        [Fact]
         public void NextWaveBringsItsPiecesAndRestoresMovePoints()
         {
             Game game = Play.Run(Play.ToPrepare(), "tap 2 4", "tap 3 4", "click Canvas/HUD/NextWave");
@@ -224,6 +237,8 @@ namespace Tests
         {
             Game game = Play.Run(Play.ToPrepare(), "click Canvas/HUD/Settings");
             Assert.NotNull(Game.Find("Canvas/Settings/Resolution"));
+            game.Do("slide Canvas/Settings/Effects 0.3");
+            Assert.Equal(0.3f, AudioManager.Instance.GetComponent<AudioSource>().volume);
             Play.Run(game, "click Canvas/HUD/DestroyEnemy", "click Canvas/HUD/DestroyEnemy");
             Assert.Contains("Canvas/HUD/Destroyed \"Amount: 10\"", game.Do("show"));
         }

@@ -21,9 +21,9 @@ namespace Tests
         }
 
         // From the menu through both CGs and the tutorial, into the prepare phase
-        public static Game ToPrepare()
+        public static Game ToPrepare(Game game = null)
         {
-            return Run(new Game(), "click Canvas/Menu/Start", "wait 5.5", "click Canvas/Rules/Start", "wait 3.5", "click Canvas/Tutorial/OK", "wait 0.1");
+            return Run(game ?? new Game(), "click Canvas/Menu/Start", "wait 5.5", "click Canvas/Rules/Start", "wait 3.5", "click Canvas/Tutorial/OK", "wait 0.1");
         }
 
         public static T White<T>() where T : WhitePiece

@@ -4,6 +4,7 @@ using Managers;
 using Map;
 using Pieces.Black;
 using Pieces.White;
+using UI;
 using UnityEngine;
 using Xunit;
 
@@ -78,6 +79,7 @@ namespace Tests
                 new[] { "drag Canvas/HUD/Deploy/Pawn 1 1" },
                 Enumerable.Repeat("click Canvas/HUD/BuyMovePoint", 6).Append("drag Canvas/HUD/Deploy/Pawn 2 1").ToArray(),
                 new[] { "click Canvas/HUD/NextWave", "wait 0.1", "drag Canvas/HUD/Deploy/Pawn 2 1" },
+                new[] { "tap 1 4", "tap 2 3", "drag Canvas/HUD/Deploy/Pawn 2 3" },
             };
             foreach (string[] commands in refused)
             {
@@ -85,6 +87,32 @@ namespace Tests
                 Assert.Equal(6, GameManager.Instance.whitesInGame.Count);
                 Assert.Equal(commands.Length == 7 ? 2 : 20, GameManager.Instance.currentMoney);
             }
+        }
+
+        [Fact]
+        public void BlackPieceHitsOnlyTheKingInItsRangeOrThePieceInItsWay()
+        {
+            Game game = Play.Run(Play.ToPrepare(), "click Canvas/HUD/NextWave", "wait 0.1");
+            WhiteKing king = Play.White<WhiteKing>();
+            BlackPiece black = (BlackPiece)At(8, 5).currentPiece;
+
+            // The king on a square of its range for a moment, then out of it
+            black.transform.position = king.transform.position + new Vector3(1, 0, 1);
+            game.Do("wait 0.1");
+            black.transform.position = At(8, 5).transform.position + new Vector3(0, 0.5f, 0);
+            game.Do("wait 3");
+            Assert.Equal(38, king.currentHealth);
+
+            // A bishop in its way is hit until it steps aside
+            int x = black.currentTile.coordination.x;
+            GameManager.Instance.AddWhitePiece(Game.Find("Canvas/HUD/Deploy/Bishop").GetComponent<DeployButton>().PurchaseInfo.piecePrefeb, At(x - 1, 5));
+            WhiteBishop bishop = (WhiteBishop)At(x - 1, 5).currentPiece;
+            game.Do("wait 1.5");
+            Assert.True(bishop.currentHealth < bishop.maxHealth);
+            bishop.MoveToTarget(At(x - 2, 6));
+            int health = bishop.currentHealth;
+            game.Do("wait 3");
+            Assert.Equal(health, bishop.currentHealth);
         }
 
         [Fact]

@@ -188,7 +188,7 @@ namespace Managers
             if (!isPreparePhase) { return; }
             if (lockedOnFlag)
             {
-                if (CheckCost(pieceToDeploy.cost))
+                if (tileToDeploy.currentPiece == null && CheckCost(pieceToDeploy.cost))
                 {
                     AddWhitePiece(pieceToDeploy.piecePrefeb, tileToDeploy);
                 }

@@ -57,6 +57,7 @@ namespace Pieces.Black
         protected virtual void AttackUpdate()
         {
             if (!canAttack) return;
+            targetToDeal = null;
             if (currentTarget != null)
             {
                 targetToDeal = currentTarget;

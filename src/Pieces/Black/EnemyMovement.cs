@@ -11,6 +11,7 @@ namespace Pieces.Black
 
         private BlackPiece blackPiece;
         private float moveTimer;
+        private Tile blockingTile;
 
         private void Awake()
         {
@@ -27,6 +28,11 @@ namespace Pieces.Black
         /// </summary>
         private void Update()
         {
+            // 挡路的白棋走开了，就不再是目标
+            if (blackPiece.currentTarget != null && blockingTile.currentPiece != blackPiece.currentTarget)
+            {
+                blackPiece.currentTarget = null;
+            }
             if (!blackPiece.canAttack || blackPiece.currentTarget != null)
             {
                 return;
@@ -48,6 +54,7 @@ namespace Pieces.Black
             if (nextTile.currentPiece is WhitePiece)
             {
                 blackPiece.currentTarget = nextTile.currentPiece;
+                blockingTile = nextTile;
             }
             else if (nextTile.currentPiece == null)
             {

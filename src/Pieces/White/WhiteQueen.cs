@@ -120,7 +120,7 @@ namespace Pieces.White
                 {
                     RangeParent.GetChild(i).gameObject.SetActive(true);
                 }
-                OnUpgrade();
+                OnUpgrade?.Invoke();
             }
         }
 
@@ -131,7 +131,7 @@ namespace Pieces.White
             if (isUpgraded[1])
             {
                 attackDamage += 5;
-                OnUpgrade();
+                OnUpgrade?.Invoke();
             }
         }
 
@@ -142,7 +142,7 @@ namespace Pieces.White
             if (isUpgraded[2])
             {
                 attackCoolDown *= 0.75f;
-                OnUpgrade();
+                OnUpgrade?.Invoke();
             }
         }
     }

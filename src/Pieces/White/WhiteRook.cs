@@ -92,7 +92,7 @@ namespace Pieces.White
                 {
                     RangeParent.GetChild(i).gameObject.SetActive(true);
                 }
-                OnUpgrade();
+                OnUpgrade?.Invoke();
             }
         }
 
@@ -103,8 +103,8 @@ namespace Pieces.White
             if (isUpgraded[1])
             {
                 attackDamage += 4;
-                OnUpgrade();
-                On2Dimension();
+                OnUpgrade?.Invoke();
+                On2Dimension?.Invoke();
             }
         }
 
@@ -115,7 +115,7 @@ namespace Pieces.White
             if (isUpgraded[2])
             {
                 attackCoolDown *= 0.75f;
-                OnUpgrade();
+                OnUpgrade?.Invoke();
             }
         }
     }
