@@ -36,7 +36,7 @@ namespace Example
                 return Show.Screen();
             }
             // A command short of its words, or a wait or tap whose numbers can't be read
-            bool numbers = words[0] != "wait" && words[0] != "tap" || words.Skip(1).All(word => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+            bool numbers = words[0] != "wait" && words[0] != "tap" || words.Skip(1).All(word => float.TryParse(word, CultureInfo.InvariantCulture, out _));
             if (words.Length < (words[0] == "tap" ? 3 : 2) || !numbers)
             {
                 return "can't read " + command + "\n";
