@@ -384,10 +384,10 @@ namespace Managers
         public void EffectOnDeath(Piece piece)
         {
             Vector3 pos = piece.transform.position;
-            int num = UnityEngine.Random.Range(0, 2);
-            int mum = UnityEngine.Random.Range(0, 2);
-            GameObject effectObject = piece.dieEffect[num];
-            AudioClip audioClip = piece.dieFX[mum];
+            int effectIndex = UnityEngine.Random.Range(0, 2);
+            int soundIndex = UnityEngine.Random.Range(0, 2);
+            GameObject effectObject = piece.dieEffect[effectIndex];
+            AudioClip audioClip = piece.dieFX[soundIndex];
             if (AudioManager.Instance != null)
             {
                 AudioManager.Instance.PlayTargetFX(audioClip);

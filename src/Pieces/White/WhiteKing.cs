@@ -39,8 +39,7 @@ namespace Pieces.White
         protected override void Awake()
         {
             base.Awake();
-            Transform transform = GameManager.Instance.GetHpTransform();
-            hp = transform.GetComponent<Image>();
+            hp = GameManager.Instance.GetHpTransform().GetComponent<Image>();
         }
 
         protected override void Update()
