@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The rules the jobs rest on, related cases grouped
+    // The rules the game rests on, related cases grouped
     public class RuleTests
     {
         static Tile At(int x, int y)

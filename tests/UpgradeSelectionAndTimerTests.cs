@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // The six joins mended in the first commit's code
-    public class MendTests
+    // What an upgrade, a deselect and the prepare timer set off, and what a refused upgrade leaves alone
+    public class UpgradeSelectionAndTimerTests
     {
         [Fact]
         public void QueensPaidUpgradeWinsRoyalPlate()

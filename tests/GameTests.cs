@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Tests
 {
-    // One test a job of the game, played through the example's scenes
-    public class JobTests
+    // One test for each thing the game does, played through the example's scenes
+    public class GameTests
     {
         [Fact]
         public void StartLoadsTheRunningGameScene()
