@@ -176,8 +176,8 @@ namespace Example
                 new[] { "Queen 8 3", "King 8 4", "Pawn 7 4", "Pawn 7 5", "Pawn 7 6" },
             };
             Transform wavesRoot = Make("Waves").transform;
-            GameObject[] waveObjects = new GameObject[6];
-            for (int i = 0; i < 6; i++)
+            GameObject[] waveObjects = new GameObject[waves.Length];
+            for (int i = 0; i < waves.Length; i++)
             {
                 waveObjects[i] = Make("Wave" + (i + 1), wavesRoot, false);
                 foreach (string spawn in waves[i])
@@ -257,7 +257,6 @@ namespace Example
             Transform hp = Make("mine", hud.transform).transform;
             Make("Hp_2", Make("Hp_1", hp).transform).AddComponent<Image>();
 
-            GameObject[] panels = new GameObject[6];
             string[][] upgrades =
             {
                 new[] { "Side step", "+3 attack", "Faster attack" }, new[] { "Wider range", "Faster attack", "+4 attack" },
@@ -265,7 +264,8 @@ namespace Example
                 new[] { "Longer range", "+5 attack", "Faster attack" }, new[] { "+9999 attack, slower", "+50 health", "+5 defence" },
             };
             string[] kinds = { "Pawn", "Knight", "Bishop", "Rook", "Queen", "King" };
-            for (int i = 0; i < 6; i++)
+            GameObject[] panels = new GameObject[kinds.Length];
+            for (int i = 0; i < kinds.Length; i++)
             {
                 panels[i] = Make(kinds[i] + "UI", canvas, false);
                 panels[i].AddComponent<UpgradeUI>();

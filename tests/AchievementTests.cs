@@ -15,7 +15,7 @@ namespace Tests
             for (int kill = 1; kill <= 100; kill++)
             {
                 manager.KillCount();
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < thresholds.Length; i++)
                 {
                     Assert.Equal(kill >= thresholds[i], manager.achievementList.Contains(i + 1));
                 }
